@@ -183,12 +183,12 @@ namespace YGoogleMap {
 				}
 				finally {
 					try {
-						// Response.End throws ThreadAbortException by design; it is caught here so
+						// Response.End throws ThreadAbortException by design; it is let through so
 						// the request stops after the event response without rendering the rest of
-						// the page.
+						// the page (Mono does not raise it again after a catch).
 						this.Page.Response.End();
 					}
-					catch { }
+					catch( Exception ex ) when( !(ex is System.Threading.ThreadAbortException) ) { }
 				}
 			}
 		}
