@@ -390,9 +390,7 @@ namespace YGoogleMap {
                     #endregion
                 }
 
-                // double.ToString uses the current culture; a culture with a decimal comma would
-                // emit "35,68" and break the GLatLng argument list.
-                sb.Append("var point = new GLatLng(" + this.CenterLat.ToString().Trim() + ", " + this.CenterLng.ToString().Trim() + ");");
+                sb.Append("var point = new GLatLng(" + this.CenterLat.ToString(System.Globalization.CultureInfo.InvariantCulture).Trim() + ", " + this.CenterLng.ToString(System.Globalization.CultureInfo.InvariantCulture).Trim() + ");");
                 sb.AppendFormat("{0}.setCenter(point, " + this.Zoom.ToString().Trim() + ",G_NORMAL_MAP);", this.MapID);
                 if (this.DrawCenterMarker)
                 {
