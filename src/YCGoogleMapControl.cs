@@ -268,12 +268,12 @@ namespace YGoogleMap {
                     sb.Append("this.args = new Array();}");
                     sb.Append("mapEvent.prototype.addArg = function(arg){this.args.push(arg);};");
                     sb.Append("mapEvent.prototype.send = function() {");
-                    // Builds "name_:_arg1_;_arg2" to match the parsing in RenderContents; the
-                    // arguments are appended as they are, without URL encoding.
+                    // Builds "name_:_arg1_;_arg2" to match the parsing in RenderContents; each
+                    // argument is URL-encoded so that '&', '+' and '#' reach the server unchanged.
                     sb.Append("var sendArgs = this.eventName + '" + EVENT_SEPERATOR + "'; ");
                     sb.Append("var count = this.args.length;");
                     sb.Append("for (var i = 0; i < count; i++) {");
-                    sb.Append("sendArgs += this.args[i];");
+                    sb.Append("sendArgs += encodeURIComponent(this.args[i]);");
                     sb.Append("if (i < (count - 1)) { sendArgs += '" + EVENT_ARGS_SEPERATOR + "';}}");
                     sb.Append("var httpReq = createHttpRequest();");
                     sb.Append("var url = window.location.href;");
