@@ -396,8 +396,8 @@ namespace YGoogleMap {
                 {
                     // Assigned without var, so the center marker becomes a global shared by every
                     // control on the page.
-                    sb.Append("marker_ZaldaNiaSoftware_Center = new GMarker(point);");
-                    sb.Append(this.MapID + ".addOverlay(marker_ZaldaNiaSoftware_Center);");
+                    sb.Append(CENTER_MARKER_NAME + " = new GMarker(point);");
+                    sb.Append(this.MapID + ".addOverlay(" + CENTER_MARKER_NAME + ");");
                 }
 
                 // YWorksライセンスが取得されているか
