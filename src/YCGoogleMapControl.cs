@@ -447,7 +447,7 @@ namespace YGoogleMap {
         [Browsable(false)]
         public string MapID
         {
-            // Example: ID "Map1" gives "ZaldaNia_Software_Google_Map_Map1" style id; an ID not
+            // Example: ID "Map1" gives "ZaldaNiaSoftware_Google_Map_Map1"; an ID not
             // valid in a JavaScript identifier would break the generated variable.
             get { return YCGoogleMapControl.MAP_ID_HEADER + this.ID; }
         }
