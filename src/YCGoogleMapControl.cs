@@ -162,18 +162,16 @@ namespace YGoogleMap {
 					this.Page.Response.Clear();
 					// GoogleMapイベント実現
 					if( this.ZaldaNiaKeyCheck() && this._raiseGoogleMapEvent != null ){
-						string eventName = string.Empty;
-						string[] args = null;
 						// Example: "click_:_1_;_2" gives event name "click" and arguments
 						// {"1","2"}; a value with no "_:_" makes Substring throw because IndexOf
 						// returns -1.
 						string eventArgs = this.Page.Request.QueryString[SERVER_EVENT_QUERY];
-						eventName = eventArgs.Substring(0, eventArgs.IndexOf(EVENT_SEPERATOR));
+						string eventName = eventArgs.Substring(0, eventArgs.IndexOf(EVENT_SEPERATOR));
 						int argPos = eventArgs.IndexOf(EVENT_SEPERATOR)+EVENT_SEPERATOR.Length;
 						string argStr = eventArgs.Substring(argPos, eventArgs.Length-argPos);
 						// StringSplitOptions.None keeps empty arguments, so "ev_:_" yields one
 						// empty-string argument, not none.
-						args = argStr.Split( new string[]{ EVENT_ARGS_SEPERATOR}, StringSplitOptions.None );
+						string[] args = argStr.Split( new string[]{ EVENT_ARGS_SEPERATOR}, StringSplitOptions.None );
 						// イベント呼び出し
 						this._raiseGoogleMapEvent( eventName, args );
 					}

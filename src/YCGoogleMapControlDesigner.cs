@@ -24,7 +24,6 @@ namespace YGoogleMap {
         /// <returns>表示するHTML文章</returns>
         public override string GetDesignTimeHtml(){
 
-            string returnValue= null;
             WebControl ctrl;
             string html;
 
@@ -39,14 +38,12 @@ namespace YGoogleMap {
                 html += @"</div>" + "\r\n";
                 ctrl = null;
 
-                returnValue = html;
+                return html;
 
             } catch (Exception ex){
                 ctrl = null;
                 throw (ex);
             }
-
-            return returnValue;
 
         }
     }
